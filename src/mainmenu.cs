@@ -108,9 +108,9 @@ public class mainmenu : MonoBehaviour
 		// Gun0 is always marked owned, so the first gun never needs buying.
 		PlayerPrefs.SetInt("Gun0",1);
 		// The loop is inclusive. A saved value n enables buttons 0 to n, which is one level beyond
-		// those completed. With nothing saved, only the first button is enabled. lvls needs a
-		// child at each of these indices.
-		for(int i=0;i<=PlayerPrefs.GetInt("level");i++)
+		// those completed. With nothing saved, only the first button is enabled. It stops at the
+		// last child of lvls, so after the last level all buttons are enabled.
+		for(int i=0;i<=PlayerPrefs.GetInt("level")&&i<lvls.transform.childCount;i++)
 		{
 			print(PlayerPrefs.GetInt("level"));
 

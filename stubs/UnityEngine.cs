@@ -95,7 +95,7 @@ namespace UnityEngine
 
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
-		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
+		public IEnumerator GetEnumerator() => children.GetEnumerator();
 
 		public void LookAt(Transform target)
 		{

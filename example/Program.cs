@@ -159,10 +159,7 @@ public static class Program
 		}
 		else if (words[0] == "wait")
 		{
-			for (int frame = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) * 10); frame > 0; frame--)
-			{
-				Engine.Frame(0.1f);
-			}
+			Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
 		}
 		else if (words[0] == "show")
 		{
@@ -174,6 +171,15 @@ public static class Program
 		else
 		{
 			Tap(words);
+		}
+	}
+
+	// Plays frames of 0.1 s for that long.
+	public static void Wait(float seconds)
+	{
+		for (int frame = (int)Math.Round(seconds * 10); frame > 0; frame--)
+		{
+			Engine.Frame(0.1f);
 		}
 	}
 

@@ -35,14 +35,6 @@ public abstract class GameTest
 
 	protected static T Find<T>() => Engine.scene.SelectMany(o => o.components).OfType<T>().First();
 
-	protected static void Wait(float seconds)
-	{
-		for (int frame = (int)Math.Round(seconds * 10); frame > 0; frame--)
-		{
-			Engine.Frame(0.1f);
-		}
-	}
-
 	protected static string Output(Action act)
 	{
 		TextWriter console = Console.Out;
@@ -284,15 +276,15 @@ public class LevelTests : GameTest
 	public void CountdownRunsThenTimeOverShowsFail()
 	{
 		gameplay game = Begin(1);
-		Wait(1.5f);
+		Program.Wait(1.5f);
 		Assert.Equal("00:18", game.timeText.text);
 		game.timer = 0.05f;
 		Engine.Frame(0.1f);
 		Assert.True(game.gameoverscene.activeSelf);
 		Assert.False(game.GamePlayPannel.activeSelf);
-		Wait(6.5f);
+		Program.Wait(6.5f);
 		Assert.False(game.FailPannel.activeSelf);
-		Wait(1);
+		Program.Wait(1);
 		Assert.True(game.FailPannel.activeSelf);
 		Assert.Equal(0, Time.timeScale);
 	}
@@ -303,12 +295,12 @@ public class LevelTests : GameTest
 		mainmenu.currentlevel = 1;
 		gameplay game = Load<gameplay>(2);
 		Time.timeScale = 1;
-		Wait(1);
+		Program.Wait(1);
 		Assert.Equal(20, game.timer);
 		game.OnTextButtonclick();
 		game.GamePauseButton();
 		Time.timeScale = 1;
-		Wait(1);
+		Program.Wait(1);
 		Assert.Equal(20, game.timer);
 	}
 
@@ -357,7 +349,7 @@ public class LevelTests : GameTest
 		Assert.False(game.PausePannel.activeSelf);
 		Assert.True(game.GamePlayPannel.activeSelf);
 		Assert.True(game.Map.activeSelf);
-		Wait(1);
+		Program.Wait(1);
 		Assert.Equal(19, game.timer, 3);
 	}
 
@@ -385,7 +377,7 @@ public class LevelTests : GameTest
 		Assert.True(menu.LevelSelectionPanel.activeSelf);
 		Assert.False(menu.mainPanel.activeSelf);
 		Assert.True(menu.LoadingScreenPanel.activeSelf);
-		Wait(2);
+		Program.Wait(2);
 		Assert.False(menu.LoadingScreenPanel.activeSelf);
 	}
 }
@@ -400,9 +392,9 @@ public class EffectTests : GameTest
 		Assert.Contains("sound: peopleDead", Output(blood.bloodinstansiate));
 		GameObject splash = Engine.scene.Single(o => o.name == "BloodSplash(Clone)");
 		Assert.Equal(new Vector3(blood.jaws.position.x, 0, blood.jaws.position.z), splash.transform.position);
-		Wait(2.9f);
+		Program.Wait(2.9f);
 		Assert.Contains(splash, Engine.scene);
-		Wait(0.2f);
+		Program.Wait(0.2f);
 		Assert.DoesNotContain(splash, Engine.scene);
 	}
 
@@ -413,10 +405,10 @@ public class EffectTests : GameTest
 		game.timer = 0;
 		Engine.Frame(0.1f);
 		moveEricToJaws cut = Find<moveEricToJaws>();
-		Wait(1.9f);
+		Program.Wait(1.9f);
 		Assert.False(cut.Shark.activeSelf);
 		Assert.NotEqual(cut.jaws.transform.position, cut.eric.transform.position);
-		Wait(0.2f);
+		Program.Wait(0.2f);
 		Assert.True(cut.Shark.activeSelf);
 		Assert.Equal(cut.jaws.transform.position, cut.eric.transform.position);
 	}
@@ -441,7 +433,7 @@ public class EffectTests : GameTest
 		Engine.Frame(0.1f);
 		Transform enemy = Find<navemeshscrit>().transform;
 		float distance = (game.players.transform.position - enemy.position).magnitude;
-		Wait(1);
+		Program.Wait(1);
 		Assert.Equal(distance - 3.5f, (game.players.transform.position - enemy.position).magnitude, 3);
 	}
 }

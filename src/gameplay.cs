@@ -124,7 +124,7 @@ public class gameplay : MonoBehaviour
 		// Example: timer 85 gives 1 minute and 25 seconds, shown as "01:25".
 		int minuts=Mathf.FloorToInt(timer/60);
 		int seconds=Mathf.FloorToInt(timer-minuts*60);
-		timeText.text = string.Empty + string.Format ("{00:00}:{01:00}", minuts, seconds);
+		timeText.text = string.Format ("{00:00}:{01:00}", minuts, seconds);
 		// The countdown runs only while the gameplay panel is active, so the pause, win and fail
 		// panels stop it.
 		if(GamePlayPannel.active)

@@ -33,7 +33,7 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform;
 		public readonly List<Component> components = new List<Component>();
-		bool self = true;
+		bool activeState = true;
 
 		public GameObject(string name)
 		{
@@ -42,10 +42,10 @@ namespace UnityEngine
 			Engine.scene.Add(this);
 		}
 
-		public bool activeSelf => self;
+		public bool activeSelf => activeState;
 		public bool active => activeInHierarchy;
-		public bool activeInHierarchy => self && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public void SetActive(bool value) => self = value;
+		public bool activeInHierarchy => activeState && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public void SetActive(bool value) => activeState = value;
 		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
 		public T AddComponent<T>() where T : Component, new()
@@ -79,16 +79,16 @@ namespace UnityEngine
 	{
 		public Vector3 position;
 		public Quaternion rotation;
-		Transform up;
+		Transform parentTransform;
 		readonly List<Transform> children = new List<Transform>();
 
 		public Transform parent
 		{
-			get => up;
+			get => parentTransform;
 			set
 			{
-				up?.children.Remove(this);
-				up = value;
+				parentTransform?.children.Remove(this);
+				parentTransform = value;
 				value?.children.Add(this);
 			}
 		}
